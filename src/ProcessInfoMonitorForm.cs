@@ -109,20 +109,28 @@ namespace ProcessInfoMonitor
                 // Adding a name adds one row for each running instance that has it.
                 foreach (Process process in Process.GetProcessesByName((String)ProcessNameComboBox.SelectedItem))
                 {
-                    item = new ListViewItem();
-                    item.Text = process.ProcessName;
-                    item.SubItems.Add(String.Format("{0}", process.Id));
-                    item.SubItems.Add(String.Format("{0}", process.PriorityClass));
-                    item.SubItems.Add(String.Format("{0}", process.PrivateMemorySize64));
-                    item.SubItems.Add(String.Format("{0}", process.Threads.Count));
-                    item.SubItems.Add(String.Format("{0}", process.HandleCount));
-                    item.SubItems.Add(String.Format("{0}", process.WorkingSet64));
-                    item.SubItems.Add(String.Format("{0}", process.VirtualMemorySize64));
-                    item.SubItems.Add(String.Format("{0}", process.PeakVirtualMemorySize64));
-                    // This is the empty Status cell that LogToFile fills or clears.
-                    item.SubItems.Add(String.Empty);
-                    ProcessDetailListView.Items.Add(item);
-                    LogToFile(item,false);
+                    try
+                    {
+                        item = new ListViewItem();
+                        item.Text = process.ProcessName;
+                        item.SubItems.Add(String.Format("{0}", process.Id));
+                        item.SubItems.Add(String.Format("{0}", process.PriorityClass));
+                        item.SubItems.Add(String.Format("{0}", process.PrivateMemorySize64));
+                        item.SubItems.Add(String.Format("{0}", process.Threads.Count));
+                        item.SubItems.Add(String.Format("{0}", process.HandleCount));
+                        item.SubItems.Add(String.Format("{0}", process.WorkingSet64));
+                        item.SubItems.Add(String.Format("{0}", process.VirtualMemorySize64));
+                        item.SubItems.Add(String.Format("{0}", process.PeakVirtualMemorySize64));
+                        // This is the empty Status cell that LogToFile fills or clears.
+                        item.SubItems.Add(String.Empty);
+                        ProcessDetailListView.Items.Add(item);
+                        LogToFile(item,false);
+                    }
+                    catch (Exception ex)
+                    {
+                        // An instance whose figures can't be read, because it is protected or has
+                        // exited, is left out; the other instances are still added.
+                    }
                 }
                 // Every Add restarts the timer with the current interval setting.
                 ActivateTimer();

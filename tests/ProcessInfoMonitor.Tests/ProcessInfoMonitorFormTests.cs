@@ -155,6 +155,24 @@ namespace ProcessInfoMonitor.Tests
             Find<Button>("AddProcessButton").PerformClick();
             Assert.Equal(4, List.Items.Count);
             Assert.All(List.Items.Cast<ListViewItem>(), Item => Assert.Equal(2, LineCount(Item)));
+
+            // An instance that exits after the name is looked up is left out; the ones after it are still added.
+            Form.Dispose();
+            Process[] Running = { Added[0], Added[1], StartSleeper(), StartSleeper() };
+            OpenForm();
+            Find<TextBox>("FolderTextBox").Text = Folder;
+            Find<ComboBox>("ProcessNameComboBox").SelectedItem = ProcessName;
+            List.ListViewItemSorter = Comparer<object>.Create((x, y) =>
+            {
+                if (!Running[2].HasExited)
+                {
+                    Running[2].Kill();
+                    Running[2].WaitForExit();
+                }
+                return 0;
+            });
+            Find<Button>("AddProcessButton").PerformClick();
+            Assert.Equal(new[] { Running[0].Id, Running[1].Id, Running[3].Id }, List.Items.Cast<ListViewItem>().Select(i => int.Parse(i.SubItems[1].Text)).OrderBy(i => i));
         }
 
         [Fact]

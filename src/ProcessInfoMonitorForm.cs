@@ -35,7 +35,7 @@ namespace ProcessInfoMonitor
             // Column widths are fractions of the form width less 4. For c = 1000: Name, WorkingSet
             // and VMemSize 90; ID 50; Priority, Threads and Handles 60; PrivateMemorySize and
             // Status 130; PeakVMemSize 110. That totals 870, or 87% of c.
-            double c = double.Parse(width.ToString());
+            double c = width;
             int NameWidth = (int)(c * 0.09);
             ProcessDetailListView.Columns.Add("Name", NameWidth, HorizontalAlignment.Left);
             ProcessDetailListView.Columns.Add("ID", (int)(c*0.05), HorizontalAlignment.Right);
@@ -93,10 +93,9 @@ namespace ProcessInfoMonitor
             // The width is held at the width recorded on load, so any horizontal resize is undone.
             if(BeforeWidth>0)
             {
-                int bfwi = BeforeWidth;
-                if(Width!=bfwi)
+                if(Width!=BeforeWidth)
                 {
-                    Width = bfwi;
+                    Width = BeforeWidth;
                 }
             }
         }
@@ -150,10 +149,9 @@ namespace ProcessInfoMonitor
 
         private void ActivateTimer()
         {
-            decimal d = IntervalNumericUpDown.Value;
             // The interval is in whole seconds. The control's range of 1 to 100000 gives 1000 to
             // 100,000,000 ms, which fits in an int.
-            RefreshTimer.Interval = ((int)d) * 1000;
+            RefreshTimer.Interval = (int)IntervalNumericUpDown.Value * 1000;
             RefreshTimer.Enabled = true;
             RefreshTimer.Start();
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -205,7 +204,6 @@ namespace ProcessInfoMonitor
         {
             string LogFilename = null;
             string line = null;
-            IEnumerator enumerator = null;
 
             try
             {
@@ -217,10 +215,8 @@ namespace ProcessInfoMonitor
                 {
                     File.Delete(LogFilename);
                     line = "Time";
-                    enumerator = ProcessDetailListView.Columns.GetEnumerator();
-                    while (enumerator.MoveNext())
+                    foreach (ColumnHeader header in ProcessDetailListView.Columns)
                     {
-                        ColumnHeader header = (ColumnHeader)enumerator.Current;
                         line += "," + header.Text;
                     }
                     line += "\n";

@@ -222,20 +222,12 @@ namespace ProcessInfoMonitor
                     line += "\n";
                     File.AppendAllText(LogFilename, line);
                 }
-                object[] oa = new object[10];
-                oa[0] = DateTime.Now;
-                oa[1] = name;
-                oa[2] = ViewItem.SubItems[1].Text;
-                oa[3] = ViewItem.SubItems[2].Text;
-                oa[4] = ViewItem.SubItems[3].Text;
-                oa[5] = ViewItem.SubItems[4].Text;
-                oa[6] = ViewItem.SubItems[5].Text;
-                oa[7] = ViewItem.SubItems[6].Text;
-                oa[8] = ViewItem.SubItems[7].Text;
-                oa[9] = ViewItem.SubItems[8].Text;
                 // Each row is the timestamp followed by the name, ID and seven figures, in the
                 // order the cells were filled.
-                line =String.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9}\n", oa);
+                line = String.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9}\n", DateTime.Now, name,
+                    ViewItem.SubItems[1].Text, ViewItem.SubItems[2].Text, ViewItem.SubItems[3].Text,
+                    ViewItem.SubItems[4].Text, ViewItem.SubItems[5].Text, ViewItem.SubItems[6].Text,
+                    ViewItem.SubItems[7].Text, ViewItem.SubItems[8].Text);
                 File.AppendAllText(LogFilename, line);
                 // A successful write clears any earlier error shown in the Status cell.
                 ViewItem.SubItems[9].Text = String.Empty;

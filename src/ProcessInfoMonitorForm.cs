@@ -17,7 +17,7 @@ namespace ProcessInfoMonitor
         int BeforeWidth;
         int BeforeHeight;
         int ListViewHeight;
-        int ListViewPostY;
+        int ListViewBottomMargin;
 
         private void ProcessInfoMonitorForm_Load(object sender, EventArgs e)
         {
@@ -26,7 +26,7 @@ namespace ProcessInfoMonitor
             ListViewHeight = ProcessDetailListView.Height;
             // This is the gap between the list's bottom edge and the form's bottom edge, which
             // Resize keeps constant.
-            ListViewPostY = Height - ProcessDetailListView.Bottom;
+            ListViewBottomMargin = Height - ProcessDetailListView.Bottom;
             int width = this.Width-4;
             int top = ProcessDetailListView.Top;
             int height = this.Height;
@@ -75,10 +75,10 @@ namespace ProcessInfoMonitor
         private void ProcessInfoMonitorForm_Resize(object sender, EventArgs e)
         {
             // Only growth in height stretches the list, keeping its bottom margin fixed at
-            // ListViewPostY. Shrinking just records the new height.
+            // ListViewBottomMargin. Shrinking just records the new height.
             if(BeforeHeight>0 && Height>BeforeHeight)
             {
-                ProcessDetailListView.Height = Height - ListViewPostY - ProcessDetailListView.Top;
+                ProcessDetailListView.Height = Height - ListViewBottomMargin - ProcessDetailListView.Top;
             }
             else if(BeforeHeight==0)
             {

@@ -28,8 +28,6 @@ namespace ProcessInfoMonitor
             // Resize keeps constant.
             ListViewBottomMargin = Height - ProcessDetailListView.Bottom;
             int width = this.Width-4;
-            int top = ProcessDetailListView.Top;
-            int height = this.Height;
             ProcessDetailListView.Columns.Clear();
             // Column widths are fractions of the form width less 4. For c = 1000: Name, WorkingSet
             // and VMemSize 90; ID 50; Priority, Threads and Handles 60; PrivateMemorySize and

@@ -27,12 +27,11 @@ namespace ProcessInfoMonitor
             // This is the gap between the list's bottom edge and the form's bottom edge, which
             // Resize keeps constant.
             ListViewBottomMargin = Height - ProcessDetailListView.Bottom;
-            int width = this.Width-4;
             ProcessDetailListView.Columns.Clear();
             // Column widths are fractions of the form width less 4. For c = 1000: Name, WorkingSet
             // and VMemSize 90; ID 50; Priority, Threads and Handles 60; PrivateMemorySize and
             // Status 130; PeakVMemSize 110. That totals 870, or 87% of c.
-            double c = width;
+            double c = this.Width-4;
             int NameWidth = (int)(c * 0.09);
             ProcessDetailListView.Columns.Add("Name", NameWidth, HorizontalAlignment.Left);
             ProcessDetailListView.Columns.Add("ID", (int)(c*0.05), HorizontalAlignment.Right);
